@@ -813,6 +813,10 @@ public class Car : MonoBehaviour
    		}
    	}
 
+    public void Awake() {
+        Main();
+    }
+
     /// <summary>
     /// The scriptWheel fields stay null until this runs. trick_checker and FixedUpdate dereference
     /// them, and this also sets the centre of mass that Start reads into com.
@@ -887,6 +891,7 @@ public class Car : MonoBehaviour
 
 		    // slow motor down based on drag, is stronger for higher values of motorDrag
 		    motorSpeed += motorSpeed * -1 * motorDrag / motorTorque * Time.deltaTime;
+		    GameManager.speedoRPM = motorSpeed;
 		}else{
 			rigidbody.Sleep();
 		}

@@ -961,6 +961,7 @@ public void FixedUpdate()
       // (torque near 1) bleeds speed fastest. This must run after the wheels get their speed, so
       // they see the value before drag.
       motorSpeed += motorSpeed * -1 * motorDrag / motorTorque * Time.fixedDeltaTime;
+      GameManager.speedoRPM = motorSpeed;
 
     }
     else
@@ -976,10 +977,13 @@ public void AddForceOnMotor(float force)
 }
 
 
+public void Awake() {
+    Main();
+}
+
 /// <summary>
-/// Main is not a Unity message, so it runs only if something calls it. It must run before
-/// trick_checker's first frame and before FixedUpdate, since both use the wheel script references
-/// it assigns here.
+/// Main is not a Unity message, so Awake calls it. It must run before trick_checker's first frame
+/// and before FixedUpdate, since both use the wheel script references it assigns here.
 /// </summary>
 public void Main() {
     rigidbody.centerOfMass = centerOfMass;

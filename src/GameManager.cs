@@ -143,7 +143,7 @@ public class GameManager : MonoBehaviour
 		env_choice = PlayerPrefsx.GetInt("env_choice", env_choice);
 		opt_sensitivity = PlayerPrefsx.GetFloat("opt_sensitivity", opt_sensitivity);
 		opt_gravity = PlayerPrefsx.GetFloat("opt_gravity", opt_gravity);
-		opt_def_camera = (int)PlayerPrefsx.GetFloat("opt_def_camera", opt_def_camera);
+		opt_def_camera = PlayerPrefsx.GetInt("opt_def_camera", opt_def_camera);
 		// Several boolean options fall back to literals here that differ from the field
 		// initialisers, so a first run uses these values.
 		opt_fps = PlayerPrefsx.GetBool("opt_fps", true);

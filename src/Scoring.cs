@@ -107,7 +107,7 @@ public class Scoring : MonoBehaviour {
 			}
 			// Text refreshes once a second while running; when paused it rechecks every frame so
 			// the F toggle and power-ups still respond.
-			if (GameManager.paused == false) {
+			if (GameManager.pausing == false) {
 			// HUD stuff
 				rotScore.text = GameManager.rotScore.ToString().PadLeft(8, "0"[0]);
 				bonScore.text = GameManager.bonScore.ToString().PadLeft(8, "0"[0]);
@@ -137,9 +137,7 @@ public class Scoring : MonoBehaviour {
 					gui_bonus_bonuses.text = GameManager.num_bonuses.ToString().PadLeft(2, "0"[0]);
 				}
 				if(GameManager.gameMode == "speed"){
-					// speedoRPM is parsed as an integer, so a non-numeric value throws and stops
-					// this loop.
-					gui_speedo.text = int.Parse(GameManager.speedoRPM).ToString().PadLeft(3, "0"[0]);
+					gui_speedo.text = ((int)GameManager.speedoRPM).ToString().PadLeft(3, "0"[0]);
 					gui_speedscore.text = GameManager.speedScore.ToString().PadLeft(6, "0"[0]);
 				}
 				yield return new WaitForSeconds (1);

@@ -10,10 +10,10 @@ using Boo.Lang;
 [AddComponentMenu("Camera-Control/Smooth Follow")]
 public class SmoothFollow : MonoBehaviour {
 
-	public static Transform target;
-	public static Transform targetCam;
-	public static Transform targetLock;
-	public static Transform targetPOV;
+	public Transform target;
+	public Transform targetCam;
+	public Transform targetLock;
+	public Transform targetPOV;
 	int cam;
 	bool cam_change = false;
 

@@ -172,6 +172,10 @@ public class Wheel : MonoBehaviour {
 		
 	}
 	
+	public void Awake () {
+		Main();
+	}
+	
 	// Use this for initialization
 	public void Main () {
 		// Must run before FixedUpdate, which uses parent, graphic and wheelCircumference.

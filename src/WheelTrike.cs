@@ -172,6 +172,10 @@ public class WheelTrike : MonoBehaviour {
 		
 	}
 	
+	public void Awake () {
+		Main();
+	}
+	
 	// Use this for initialization
 	public void Main () {
 		// Must run before Update, which uses parent, graphic and wheelCircumference.

@@ -35,7 +35,7 @@ public class WheelZorg : MonoBehaviour {
 	private float sideSlip = 0f;
 	private float forwardSlip = 0f;
 	
-	public Car_Zorg car;
+	public Car car;
 	public bool driven = false;
 	public float speed = 0f;
 	public bool brake = false;
@@ -118,6 +118,10 @@ public class WheelZorg : MonoBehaviour {
 		// 6.28, that is 360 degrees per second.
 		graphic.transform.Rotate(360 * (speed / wheelCircumference) * Time.fixedDeltaTime,0,0);
 		}
+	}
+	
+	public void Awake () {
+		Main();
 	}
 	
 	/// <summary>

@@ -31,6 +31,10 @@ public class Wheel_Truck_Middle : MonoBehaviour {
 		graphic.Find("CarPartiles_Wheels").particleEmitter.emit = false;
 	}
 	
+	public void Awake () {
+		Main();
+	}
+	
 	public void Main () {
 		graphic = transform.FindChild("Graphic");
 	}

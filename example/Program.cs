@@ -1,0 +1,146 @@
+// The host program: loads the first scene and runs the frame loop from typed commands,
+// printing what each frame shows. See README.md for the commands.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+	static string scene = "";
+	static List<string> gui = new List<string>();
+	static Dictionary<string, string> shown = new Dictionary<string, string>();
+	static int logs, opened, errors;
+
+	public static int Main(string[] args)
+	{
+		string prefs = args.Length == 2 && args[0] == "--prefs" ? args[1]
+			: Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "stunt-driving", "prefs.txt");
+		Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(prefs)));
+		Host.Reset();
+		PlayerPrefs.path = prefs;
+		Host.Builder = Scenes.Build;
+		Host.LoadScene("intro");
+		Report();
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line == "" || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			Run(line);
+			Report();
+		}
+		Host.Quit();
+		Console.WriteLine("quit: music playing " + (GameManager.instance ? GameManager.instance.audioclip.audio.isPlaying.ToString() : "-"));
+		return 0;
+	}
+
+	/// <summary>Runs one command; returns false for one it does not know.</summary>
+	public static bool Run(string line)
+	{
+		string[] words = line.Split(' ');
+		int frames;
+		if (int.TryParse(words[0], out frames))
+		{
+			string[] keys = line.Substring(words[0].Length).Split(',').Select(k => k.Trim()).Where(k => k != "").ToArray();
+			Hold(keys);
+			for (int i = 0; i < frames; i++) Host.Frame();
+			Hold(new string[0]);
+			return true;
+		}
+		string rest = line.Substring(words[0].Length).Trim();
+		switch (words[0])
+		{
+			case "click":
+				int n = 1;
+				string[] parts = rest.Split(' ');
+				if (parts.Length > 1 && int.TryParse(parts[parts.Length - 1], out n))
+					rest = string.Join(" ", parts.Take(parts.Length - 1));
+				else n = 1;
+				GUI.QueueClick(rest, n);
+				Host.Frame();
+				if (!GUI.ClickHit) Console.WriteLine("no GUI entry \"" + rest + "\" to click");
+				return true;
+			case "slide":
+				GUI.QueueSlide(int.Parse(words[1]), float.Parse(words[2], CultureInfo.InvariantCulture));
+				Host.Frame();
+				return true;
+			case "mouse":
+				GameObject go = GameObject.Find(words[1]);
+				if (go) Host.Send(go, words[2], null); else Console.WriteLine("no object " + words[1]);
+				Host.Frame();
+				return true;
+			case "load":
+				Application.LoadLevel(rest);
+				Host.Frame();
+				return true;
+		}
+		Console.WriteLine("unknown command: " + line);
+		return false;
+	}
+
+	/// <summary>Holds the keys and buttons; the arrow keys also set the Vertical and Horizontal axes.</summary>
+	public static void Hold(string[] keys)
+	{
+		Host.Hold(keys);
+		Host.SetAxis("Vertical", (keys.Contains("up") ? 1 : 0) - (keys.Contains("down") ? 1 : 0));
+		Host.SetAxis("Horizontal", (keys.Contains("right") ? 1 : 0) - (keys.Contains("left") ? 1 : 0));
+	}
+
+	static void Report()
+	{
+		if (Application.loadedLevelName != scene)
+		{
+			scene = Application.loadedLevelName;
+			Console.WriteLine("== scene " + scene);
+			if (scene.StartsWith("level"))
+			{
+				Host.DrawGizmos();
+				foreach (string icon in Host.Icons) Console.WriteLine("gizmo " + icon);
+			}
+		}
+		List<string> now = GUI.Entries.Select(e => e.ToString()).ToList();
+		foreach (string e in now.Except(gui)) Console.WriteLine("gui + " + e);
+		foreach (string e in gui.Except(now)) Console.WriteLine("gui - " + e);
+		gui = now;
+		Dictionary<string, string> state = new Dictionary<string, string>();
+		foreach (GameObject go in Host.Objects)
+		{
+			string key = go.name;
+			for (Transform p = go.transform.parent; p != null; p = p.parent) key = p.gameObject.name + "/" + key;
+			bool on = go.active;
+			if (go.guiText) state[key + " text"] = on && go.guiText.enabled ? "\"" + go.guiText.text + "\"" : "hidden";
+			if (go.guiTexture) state[key + " picture"] = on && go.guiTexture.enabled ? (go.guiTexture.texture ? go.guiTexture.texture.name : "shown") : "hidden";
+			if (go.renderer && !(go.renderer is TrailRenderer)) state[key + " renderer"] = on && go.renderer.enabled ? "shown" : "hidden";
+		}
+		foreach (KeyValuePair<string, string> kv in state)
+		{
+			string old;
+			if (!shown.TryGetValue(kv.Key, out old) || old != kv.Value) Console.WriteLine(kv.Key + ": " + kv.Value);
+		}
+		shown = state;
+		for (; opened < Host.Opened.Count; opened++) Console.WriteLine("open url " + Host.Opened[opened]);
+		for (; logs < Host.Log.Count; logs++) Console.WriteLine("log " + Host.Log[logs]);
+		for (; errors < Host.Errors.Count; errors++) Console.WriteLine("error " + Host.Errors[errors]);
+		Console.WriteLine(Status());
+	}
+
+	/// <summary>The car's position, speed and ground state, and the score counters.</summary>
+	public static string Status()
+	{
+		string s = "t=" + Time.time.ToString("0.00", CultureInfo.InvariantCulture);
+		GameObject car = GameObject.Find("Car") ?? GameObject.Find("Trike");
+		if (car)
+		{
+			bool ground = car.GetComponent<Car>() ? !car.GetComponent<Car>().offGround : !(bool)typeof(CarTrike).GetField("offGround", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(car.GetComponent<CarTrike>());
+			s += " " + car.name.ToLower() + " " + car.transform.position + " speed " + car.rigidbody.velocity.magnitude.ToString("0.0", CultureInfo.InvariantCulture)
+				+ (ground ? " on ground" : " in air") + " speedo " + ((int)GameManager.speedoRPM);
+		}
+		return s + " | rot " + GameManager.rotScore + " bon " + GameManager.bonScore + " bubble " + GameManager.bubbleScore
+			+ " hang " + GameManager.hangTime + "/" + GameManager.hangTimeA + "/" + GameManager.hangTimeI + " spin " + GameManager.superSpin
+			+ " wheelie " + GameManager.Wheelie + " speedScore " + GameManager.speedScore;
+	}
+}

@@ -19,10 +19,13 @@ namespace UnityEngine
 		public string kind, text, style, value;
 		public bool disabled;
 		public float alpha;
+		/// <summary>The horizontal and vertical scale of GUI.matrix when it was drawn.</summary>
+		public float scaleX, scaleY;
 		public override string ToString()
 		{
 			return kind + " \"" + text.Replace("\n", "\\n") + "\"" + (style != "" ? " [" + style + "]" : "") + (value != null ? " = " + value : "")
-				+ (disabled ? " (disabled)" : "") + (alpha < 1 ? " alpha " + alpha.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) : "");
+				+ (disabled ? " (disabled)" : "") + (alpha < 1 ? " alpha " + alpha.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) : "")
+				+ (scaleX != 1 || scaleY != 1 ? string.Format(System.Globalization.CultureInfo.InvariantCulture, " scale {0:0.##}x{1:0.##}", scaleX, scaleY) : "");
 		}
 	}
 
@@ -72,7 +75,7 @@ namespace UnityEngine
 
 		internal static GUIEntry Add(string kind, string text, GUIStyle style, object value = null)
 		{
-			GUIEntry e = new GUIEntry { kind = kind, text = text ?? "", style = style == null ? "" : style.name, value = value == null ? null : value.ToString(), disabled = !enabled, alpha = color.a };
+			GUIEntry e = new GUIEntry { kind = kind, text = text ?? "", style = style == null ? "" : style.name, value = value == null ? null : value.ToString(), disabled = !enabled, alpha = color.a, scaleX = matrix.m00, scaleY = matrix.m11 };
 			drawing.Add(e);
 			return e;
 		}

@@ -192,7 +192,7 @@ public static class Scenes
 	{
 		GameObject go = Obj("Car", null, 0, 0.6f, 0);
 		Rigidbody body = go.AddComponent<Rigidbody>();
-		body.mass = 10;
+		body.mass = 5;
 		BoxCollider hull = Box(go, 1.6f, 0.5f, 3.2f);
 		hull.center = new Vector3(0, 0.1f, 0);
 		Car car = go.AddComponent<Car>();
@@ -281,19 +281,19 @@ public static class Scenes
 	{
 		w.wheelRadius = 0.35f;
 		w.suspensionRange = 0.25f;
-		w.suspensionForce = 100;
-		w.suspensionDamp = 8;
+		w.suspensionForce = 150;
+		w.suspensionDamp = 10;
 		w.compressionFrictionFactor = 0.5f;
-		w.sidewaysFriction = 8;
-		w.sidewaysDamp = 2;
+		w.sidewaysFriction = 4;
+		w.sidewaysDamp = 1;
 		w.sidewaysSlipVelocity = 5;
-		w.sidewaysSlipForce = 50;
-		w.sidewaysSlipFriction = 4;
+		w.sidewaysSlipForce = 25;
+		w.sidewaysSlipFriction = 2;
 		w.sidewaysStiffnessFactor = 0.5f;
-		w.forwardFriction = 8;
+		w.forwardFriction = 4;
 		w.forwardSlipVelocity = 5;
-		w.forwardSlipForce = 50;
-		w.forwardSlipFriction = 4;
+		w.forwardSlipForce = 25;
+		w.forwardSlipFriction = 2;
 		w.forwardStiffnessFactor = 0.5f;
 		w.frictionSmoothing = 0.2f;
 	}
@@ -310,7 +310,7 @@ public static class Scenes
 	{
 		GameObject go = Obj("Trike", null, 0, 0.6f, 0);
 		Rigidbody body = go.AddComponent<Rigidbody>();
-		body.mass = 10;
+		body.mass = 5;
 		// The hull reaches down to the ground at rest, so the trike starts out touching it.
 		BoxCollider hull = Box(go, 1.4f, 0.9f, 3);
 		hull.center = new Vector3(0, 0, 0);
@@ -333,7 +333,7 @@ public static class Scenes
 		Tune(fr.AddComponent<WheelTrike>());
 		WheelTrike middle = m.AddComponent<WheelTrike>();
 		Tune(middle);
-		middle.suspensionForce = 120;
+		middle.suspensionForce = 180;
 		middle.driven = true;
 		Transform graphic = m.transform.Find("Graphic");
 		Emitter(Obj("CarPartiles_Wheels", Obj("Graphic", graphic).transform), false, 80, 0.5f);
@@ -474,7 +474,7 @@ public static class Scenes
 		// A parked body on four WheelZorg wheels, which report to the level's car.
 		GameObject zorg = Obj("Zorg", null, 8, 0.6f, 0);
 		Rigidbody zb = zorg.AddComponent<Rigidbody>();
-		zb.mass = 10;
+		zb.mass = 5;
 		zb.centerOfMass = new Vector3(0, -0.2f, 0);
 		Box(zorg, 1.6f, 0.5f, 3.2f).center = new Vector3(0, 0.1f, 0);
 		MonoBehaviour driver = trike ? (MonoBehaviour)GameObject.Find("Trike").GetComponent<CarTrike>() : GameObject.Find("Car").GetComponent<Car>();

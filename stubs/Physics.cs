@@ -22,7 +22,7 @@ namespace UnityEngine
 		public Vector3 velocity { get { return linear; } set { linear = value; if (value != Vector3.zero) sleeping = false; } }
 		public Vector3 angularVelocity { get { return angular; } set { angular = value; if (value != Vector3.zero) sleeping = false; } }
 		/// <summary>A plain inertia from the mass, the same about every axis.</summary>
-		public float inertia { get { return mass * 0.1f; } }
+		public float inertia { get { return mass * 0.2f; } }
 		Vector3 worldCenter { get { return transform.TransformPoint(centerOfMass); } }
 
 		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }

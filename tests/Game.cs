@@ -83,3 +83,11 @@ public abstract class Game : IDisposable
 		return (T)o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(o);
 	}
 }
+
+/// <summary>Records the trigger and collision messages its object gets.</summary>
+public class Recorder : MonoBehaviour
+{
+	public readonly List<string> triggers = new List<string>(), collisions = new List<string>();
+	void OnTriggerEnter(Collider other) { triggers.Add(other.name); }
+	void OnCollisionEnter(Collision c) { collisions.Add(c.collider.name); }
+}

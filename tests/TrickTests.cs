@@ -50,7 +50,7 @@ public class TrickTests : Game
 		Assert.Equal("hangtime", car.audio_hangtime.audio.clip.name);
 		Frames(51);
 		Assert.Equal(0.65f, music.volume);
-		Frames(64);
+		Frames(50);
 		Assert.Equal(new[] { 1, 1, 0 }, new[] { GameManager.hangTime, GameManager.hangTimeA, GameManager.hangTimeI });
 		Frames(100);
 		Assert.Equal(new[] { 1, 1, 1 }, new[] { GameManager.hangTime, GameManager.hangTimeA, GameManager.hangTimeI });

@@ -436,7 +436,7 @@ public static class Scenes
 		int[] order = { 1, 3, 2 };
 		for (int n = 1; n <= 21; n++)
 		{
-			float z = n <= 3 ? 78 + Array.IndexOf(order, n) * 6 : 100 + n * 6;
+			float z = n <= 3 ? 78 + Array.IndexOf(order, n) * 15 : 130 + n * 6;
 			GameObject bubble = Obj(n.ToString(), null, 0, 0.8f, z);
 			Sphere(Obj("sphere_bubble", bubble.transform), 0.4f, true);
 		}

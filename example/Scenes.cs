@@ -310,10 +310,9 @@ public static class Scenes
 	{
 		GameObject go = Obj("Trike", null, 0, 0.6f, 0);
 		Rigidbody body = go.AddComponent<Rigidbody>();
-		body.mass = 5;
+		body.mass = 8;
 		// The hull reaches down to the ground at rest, so the trike starts out touching it.
-		BoxCollider hull = Box(go, 1.4f, 0.9f, 3);
-		hull.center = new Vector3(0, 0, 0);
+		Box(go, 1.4f, 1.4f, 3);
 		CarTrike trike = go.AddComponent<CarTrike>();
 		CarParts(go.transform, trike);
 		trike.frontWheelSteering = true;
@@ -333,7 +332,8 @@ public static class Scenes
 		Tune(fr.AddComponent<WheelTrike>());
 		WheelTrike middle = m.AddComponent<WheelTrike>();
 		Tune(middle);
-		middle.suspensionForce = 180;
+		middle.suspensionForce = 300;
+		middle.suspensionDamp = 20;
 		middle.driven = true;
 		Transform graphic = m.transform.Find("Graphic");
 		Emitter(Obj("CarPartiles_Wheels", Obj("Graphic", graphic).transform), false, 80, 0.5f);

@@ -39,7 +39,7 @@ public class DrivingTests : Game
 		Assert.True(car.transform.position.y > 0.5f && !car.offGround);
 		Frames(100, "up");
 		Assert.True(car.motorSpeed > 10 && car.transform.position.z > 8);
-		Assert.Equal(car.motorSpeed, GameManager.speedoRPM, 0);
+		Assert.Equal(car.motorSpeed, GameManager.speedoRPM, 0.5f);
 		Assert.True(car.audio_engine.audio.isPlaying && car.audio_engine.audio.pitch > 1.5f);
 		Frames(50, "up", "right");
 		Assert.True(car.transform.position.x > 1 && car.transform.eulerAngles.y > 10);

@@ -1,0 +1,70 @@
+using UnityEngine;
+using Xunit;
+
+public class VehicleTests : Game
+{
+	static CarTrike Trike(string mode = "crazy")
+	{
+		PlayerPrefs.SetString("gameMode", mode);
+		Boot("level-trike");
+		Frames(200);
+		return GameObject.Find("Trike").GetComponent<CarTrike>();
+	}
+
+	[Fact]
+	public void TheTrikeDrivesJumpsByForceAndScoresAHundredABubble()
+	{
+		CarTrike trike = Trike("1to21");
+		Frames(100, "up");
+		Assert.True(trike.transform.position.z > 8 && trike.transform.position.y > 0.4f);
+		Assert.Equal(trike.motorSpeed, GameManager.speedoRPM, 0.5f);
+		Frames(1, "jump");
+		Assert.True(trike.rigidbody.velocity.y < 1);
+		Frames(1);
+		Assert.InRange(trike.rigidbody.velocity.y, 7, 8.5f);
+		Frames(150);
+		Host.Send(trike.gameObject, "OnTriggerEnter", GameObject.Find("1").transform.Find("sphere_bubble").collider);
+		Assert.Equal(100, GameManager.bubbleScore);
+		Assert.Equal("02", GameObject.Find("nextBubble").guiText.text);
+		GameManager.Wheelie++;
+		Frames(1);
+		Transform twin = trike.wheelM.Find("Graphic").Find("Graphic");
+		Assert.True(twin.Find("CarPartiles_Wheels").particleEmitter.emit);
+		Assert.Equal(trike.wheelM.Find("Graphic").localPosition.z + 0.05f, twin.localPosition.z, 3);
+	}
+
+	[Fact]
+	public void TheTrikeResetsOnlyOnTheGround()
+	{
+		CarTrike trike = Trike();
+		trike.rigidbody.useGravity = false;
+		trike.rigidbody.velocity = Vector3.zero;
+		trike.transform.position = new Vector3(0, 5, 0);
+		Frames(3);
+		Frames(1, "reset");
+		Assert.Equal(5, trike.transform.position.y, 1);
+		trike.transform.position = new Vector3(0, 0.65f, 0);
+		trike.rigidbody.useGravity = true;
+		Frames(60);
+		trike.transform.eulerAngles = new Vector3(0, 0, 30);
+		float y = trike.transform.position.y;
+		Frames(1, "reset");
+		Assert.Equal(y + 0.65f, trike.transform.position.y, 1);
+		Assert.Equal(0, trike.transform.eulerAngles.z, 1);
+	}
+
+	[Fact]
+	public void ZorgWheelsHoldTheParkedBodyAndReportWheelOff()
+	{
+		Level();
+		GameObject zorg = GameObject.Find("Zorg");
+		Frames(100);
+		Assert.InRange(zorg.transform.position.y, 0.4f, 0.8f);
+		Assert.False(WheelZorg.wheeloff);
+		zorg.rigidbody.useGravity = false;
+		zorg.rigidbody.velocity = Vector3.zero;
+		zorg.transform.position = new Vector3(8, 5, 0);
+		Frames(1);
+		Assert.True(WheelZorg.wheeloff);
+	}
+}

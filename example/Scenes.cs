@@ -197,18 +197,7 @@ public static class Scenes
 		hull.center = new Vector3(0, 0.1f, 0);
 		Car car = go.AddComponent<Car>();
 		CarParts(go.transform, car);
-		car.frontWheelSteering = true;
 		car.rearWheelDrive = true;
-		car.minSteeringAngle = 10;
-		car.maxSteeringAngle = 30;
-		car.highSpeed = 30;
-		car.motorMass = 1;
-		car.motorDrag = 0.5f;
-		car.maxAcceleration = 20;
-		car.maxMotorSpeed = 30;
-		car.minTorque = 30;
-		car.maxTorque = 150;
-		car.centerOfMass = new Vector3(0, -0.2f, 0);
 		Transform t = go.transform;
 		car.wheelFL = CarWheel(t, "WheelFL", -0.75f, 1.1f).transform;
 		car.wheelFR = CarWheel(t, "WheelFR", 0.75f, 1.1f).transform;
@@ -229,10 +218,21 @@ public static class Scenes
 		car.exlight_r = Obj("exlight_r", t, 0.4f, 0, -1.7f).AddComponent<Light>();
 	}
 
-	/// <summary>The parts the car and the trike share: sounds, particles, camera targets, mirror, arrow.</summary>
+	/// <summary>What the car and the trike share: motor and steering values, sounds, particles, camera targets, mirror, arrow.</summary>
 	static void CarParts(Transform t, MonoBehaviour vehicle)
 	{
 		dynamic v = vehicle;
+		v.frontWheelSteering = true;
+		v.minSteeringAngle = 10;
+		v.maxSteeringAngle = 30;
+		v.highSpeed = 30;
+		v.motorMass = 1;
+		v.motorDrag = 0.5f;
+		v.maxAcceleration = 20;
+		v.maxMotorSpeed = 30;
+		v.minTorque = 30;
+		v.maxTorque = 150;
+		v.centerOfMass = new Vector3(0, -0.2f, 0);
 		v.mySkin = new GUISkin();
 		v.audio_engine = Sound(Obj("audio_engine", t), "engine", 2, true).transform;
 		v.audio_spinout = Sound(Obj("audio_spinout", t), "spinout", 1.5f).transform;
@@ -315,17 +315,6 @@ public static class Scenes
 		Box(go, 1.4f, 1.4f, 3);
 		CarTrike trike = go.AddComponent<CarTrike>();
 		CarParts(go.transform, trike);
-		trike.frontWheelSteering = true;
-		trike.minSteeringAngle = 10;
-		trike.maxSteeringAngle = 30;
-		trike.highSpeed = 30;
-		trike.motorMass = 1;
-		trike.motorDrag = 0.5f;
-		trike.maxAcceleration = 20;
-		trike.maxMotorSpeed = 30;
-		trike.minTorque = 30;
-		trike.maxTorque = 150;
-		trike.centerOfMass = new Vector3(0, -0.2f, 0);
 		Transform t = go.transform;
 		GameObject fl = WheelMount(t, "WheelFL", -0.7f, 1.1f), fr = WheelMount(t, "WheelFR", 0.7f, 1.1f), m = WheelMount(t, "WheelM", 0, -1.1f);
 		Tune(fl.AddComponent<WheelTrike>());

@@ -10,14 +10,6 @@ public class DrivingTests : Game
 		return car.rigidbody.velocity.y;
 	}
 
-	/// <summary>Holds the car still in the air, its wheels off the ground.</summary>
-	static void Float(Car car, float height = 5)
-	{
-		car.rigidbody.useGravity = false;
-		car.rigidbody.velocity = Vector3.zero;
-		car.transform.position = new Vector3(0, height, 0);
-	}
-
 	[Fact]
 	public void NothingDrivesUntilTheCountdownEnds()
 	{

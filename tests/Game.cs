@@ -78,9 +78,12 @@ public abstract class Game : IDisposable
 		return GameObject.Find("Car").GetComponent<Car>();
 	}
 
-	protected static T Field<T>(object o, string name)
+	/// <summary>Holds the vehicle still in the air, its wheels off the ground.</summary>
+	protected static void Float(MonoBehaviour vehicle)
 	{
-		return (T)o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(o);
+		vehicle.rigidbody.useGravity = false;
+		vehicle.rigidbody.velocity = Vector3.zero;
+		vehicle.transform.position = new Vector3(0, 5, 0);
 	}
 }
 

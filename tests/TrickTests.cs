@@ -4,13 +4,6 @@ using Xunit;
 
 public class TrickTests : Game
 {
-	static void Float(Car car)
-	{
-		car.rigidbody.useGravity = false;
-		car.rigidbody.velocity = Vector3.zero;
-		car.transform.position = new Vector3(0, 5, 0);
-	}
-
 	static void Land(Car car)
 	{
 		car.transform.position = new Vector3(0, 1, 0);

@@ -37,9 +37,7 @@ public class VehicleTests : Game
 	public void TheTrikeResetsOnlyOnTheGround()
 	{
 		CarTrike trike = Trike();
-		trike.rigidbody.useGravity = false;
-		trike.rigidbody.velocity = Vector3.zero;
-		trike.transform.position = new Vector3(0, 5, 0);
+		Float(trike);
 		Frames(3);
 		Frames(1, "reset");
 		Assert.Equal(5, trike.transform.position.y, 1);

@@ -34,11 +34,11 @@ public static class Program
 			Report();
 		}
 		Host.Quit();
-		Console.WriteLine("quit: music playing " + (GameManager.instance ? GameManager.instance.audioclip.audio.isPlaying.ToString() : "-"));
+		Report();
 		return 0;
 	}
 
-	/// <summary>Runs one command; returns false for one it does not know.</summary>
+	/// <summary>Runs one command; false for one it does not know.</summary>
 	public static bool Run(string line)
 	{
 		string[] words = line.Split(' ');
@@ -115,7 +115,9 @@ public static class Program
 			if (go.guiText) state[key + " text"] = on && go.guiText.enabled ? "\"" + go.guiText.text + "\"" : "hidden";
 			if (go.guiTexture) state[key + " picture"] = on && go.guiTexture.enabled ? (go.guiTexture.texture ? go.guiTexture.texture.name : "shown") : "hidden";
 			if (go.renderer && !(go.renderer is TrailRenderer)) state[key + " renderer"] = on && go.renderer.enabled ? "shown" : "hidden";
+			if (go.audio) state[key + " sound"] = go.audio.isPlaying ? "playing " + go.audio.clip.name : "stopped";
 		}
+		state["listener volume"] = AudioListener.volume.ToString(CultureInfo.InvariantCulture);
 		foreach (KeyValuePair<string, string> kv in state)
 		{
 			string old;

@@ -28,7 +28,6 @@ public class PickupTests : Game
 		Assert.Equal(-3, GameManager.num_bonuses);
 		Assert.Null(GameObject.Find("bonus_nitro"));
 		Assert.Null(GameObject.Find("hardarea"));
-		Assert.True(car.audioBonus.audio.isPlaying || car.audioBonus.audio.clip.length < 1);
 	}
 
 	[Fact]
@@ -85,6 +84,7 @@ public class PickupTests : Game
 		Touch(car, a);
 		Touch(car, b);
 		Assert.Equal(100, GameManager.bonScore);
+		Assert.True(car.audioBonus.audio.isPlaying);
 		Frames(26);
 		Touch(car, Trigger("bonus_100p_500p"));
 		Assert.Equal(200, GameManager.bonScore);

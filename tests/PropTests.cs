@@ -60,6 +60,23 @@ public class PropTests : Game
 		Assert.Null(GameObject.Find("green_particles(Clone)"));
 	}
 
+	[Theory]
+	[InlineData(false, 400, true)]
+	[InlineData(false, 401, false)]
+	[InlineData(true, 150, true)]
+	[InlineData(true, 151, false)]
+	public void ABurstIsRemovedOnlyOnceItsCountHasPassedItsThreshold(bool teleport, int particles, bool stays)
+	{
+		Level();
+		GameObject burst = new GameObject("burst");
+		ParticleEmitter e = burst.AddComponent<ParticleEmitter>();
+		e.oneShot = true;
+		e.minEmission = particles;
+		if (teleport) burst.AddComponent<bonus_particles_teleport>(); else burst.AddComponent<bonus_particles>();
+		Frames(60);
+		Assert.Equal(stays, (bool)burst);
+	}
+
 	[Fact]
 	public void ButtonShowsItsHoverPictureExceptWhileTheOptionsShow()
 	{

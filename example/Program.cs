@@ -130,7 +130,7 @@ public static class Program
 		Console.WriteLine(Status());
 	}
 
-	/// <summary>The car's position, speed and ground state, and the score counters.</summary>
+	/// <summary>The car's position, speed and ground state, the camera's position, and the score counters.</summary>
 	public static string Status()
 	{
 		string s = "t=" + Time.time.ToString("0.00", CultureInfo.InvariantCulture);
@@ -141,6 +141,8 @@ public static class Program
 			s += " " + car.name.ToLower() + " " + car.transform.position + " speed " + car.rigidbody.velocity.magnitude.ToString("0.0", CultureInfo.InvariantCulture)
 				+ (ground ? " on ground" : " in air") + " speedo " + ((int)GameManager.speedoRPM);
 		}
+		GameObject cam = GameObject.Find("camera_Main");
+		if (cam) s += " camera " + cam.transform.position;
 		return s + " | rot " + GameManager.rotScore + " bon " + GameManager.bonScore + " bubble " + GameManager.bubbleScore
 			+ " hang " + GameManager.hangTime + "/" + GameManager.hangTimeA + "/" + GameManager.hangTimeI + " spin " + GameManager.superSpin
 			+ " wheelie " + GameManager.Wheelie + " speedScore " + GameManager.speedScore;

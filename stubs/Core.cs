@@ -70,8 +70,6 @@ namespace UnityEngine
 			Host.Register(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
-
 		public bool active
 		{
 			get { return activeSelf; }
@@ -219,7 +217,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
-		public int childCount { get { return children.Count; } }
 
 		/// <summary>A child by name, active or not.</summary>
 		public Transform Find(string childName)

@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Impulse, Acceleration, VelocityChange }
+	public enum ForceMode { Force, Impulse }
 
 	public class Rigidbody : Component
 	{
@@ -32,9 +32,7 @@ namespace UnityEngine
 			switch (mode)
 			{
 				case ForceMode.Force: force += f; break;
-				case ForceMode.Acceleration: force += f * mass; break;
 				case ForceMode.Impulse: linear += f / mass; break;
-				case ForceMode.VelocityChange: linear += f; break;
 			}
 		}
 		public void AddRelativeTorque(Vector3 t) { sleeping = false; torque += transform.TransformDirection(t); }
@@ -127,10 +125,10 @@ namespace UnityEngine
 
 		internal static void Reset() { ignored.Clear(); touching.Clear(); }
 
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true)
+		public static void IgnoreCollision(Collider a, Collider b)
 		{
-			if (ignore) { ignored.Add(Tuple.Create(a, b)); ignored.Add(Tuple.Create(b, a)); }
-			else { ignored.Remove(Tuple.Create(a, b)); ignored.Remove(Tuple.Create(b, a)); }
+			ignored.Add(Tuple.Create(a, b));
+			ignored.Add(Tuple.Create(b, a));
 		}
 
 		static List<Collider> Colliders()

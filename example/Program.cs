@@ -70,7 +70,7 @@ public static class Program
 				return true;
 			case "mouse":
 				GameObject go = GameObject.Find(words[1]);
-				if (go) Host.Send(go, words[2], null); else Console.WriteLine("no object " + words[1]);
+				if (go) go.SendMessage(words[2]); else Console.WriteLine("no object " + words[1]);
 				Host.Frame();
 				return true;
 			case "load":

@@ -76,9 +76,9 @@ namespace UnityEngine
 					b.started = true;
 					Call(b, "Start", null);
 				}
-			Pass("FixedUpdate", null);
+			Pass("FixedUpdate");
 			Physics.Step();
-			Pass("Update", null);
+			Pass("Update");
 			RunCoroutines();
 			foreach (Pending p in invokes.ToArray())
 				if (p.due <= Time.time + 1e-4f)
@@ -86,12 +86,12 @@ namespace UnityEngine
 					invokes.Remove(p);
 					if (p.owner && p.owner.gameObject.activeSelf) Call(p.owner, p.method, null);
 				}
-			Pass("LateUpdate", null);
+			Pass("LateUpdate");
 			foreach (GameObject go in Objects.ToArray())
 				if (go.activeSelf)
 					foreach (ParticleEmitter e in go.components.OfType<ParticleEmitter>()) e.Simulate();
 			GUI.BeginFrame();
-			Pass("OnGUI", null);
+			Pass("OnGUI");
 			GUI.EndFrame();
 			foreach (Object o in destroyQueue.ToArray()) Remove(o);
 			destroyQueue.Clear();
@@ -228,13 +228,13 @@ namespace UnityEngine
 
 		static bool Live(MonoBehaviour b) { return b && b.enabled && b.gameObject.activeSelf && !b.gameObject.destroyed; }
 
-		static void Pass(string message, object arg)
+		static void Pass(string message)
 		{
 			foreach (MonoBehaviour b in Behaviours())
 				if (b.started && Live(b))
 				{
 					if (message == "OnGUI") GUI.BeginCall();
-					Call(b, message, arg);
+					Call(b, message, null);
 				}
 		}
 

@@ -112,12 +112,12 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours()) Call(b, "OnDrawGizmos", null);
 		}
 
-		/// <summary>Calls a message on the object's behaviours, as the engine does for the pointer or physics.</summary>
+		/// <summary>Calls a message on the object's behaviours, disabled ones too, as the engine does for the pointer or physics.</summary>
 		public static void Send(GameObject go, string message, object arg)
 		{
 			if (!go || !go.activeSelf) return;
 			foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToArray())
-				if (b.enabled && b.awoken && !b.destroyed) Call(b, message, arg);
+				if (b.awoken && !b.destroyed) Call(b, message, arg);
 		}
 
 		internal static void Register(GameObject go) { objects.Add(go); }

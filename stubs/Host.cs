@@ -386,8 +386,11 @@ namespace UnityEngine
 					string[] p = line.Split('\t');
 					if (p.Length < 3) continue;
 					string v = string.Join("\t", p.Skip(2));
-					if (p[1] == "int") values[p[0]] = int.Parse(v, CultureInfo.InvariantCulture);
-					else if (p[1] == "float") values[p[0]] = float.Parse(v, CultureInfo.InvariantCulture);
+					int i;
+					float f;
+					// A value that does not parse (the file may be edited by hand) reads as missing.
+					if (p[1] == "int") { if (int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) values[p[0]] = i; }
+					else if (p[1] == "float") { if (float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) values[p[0]] = f; }
 					else values[p[0]] = v.Replace("\\n", "\n");
 				}
 			return values;

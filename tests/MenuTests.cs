@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -31,6 +32,17 @@ public class MenuTests : Game
 		Assert.Equal("track3", Music.clip.name);
 		Assert.Equal(0.4f, Music.volume);
 		Assert.True(Music.isPlaying);
+	}
+
+	[Fact]
+	public void BootReadsAHandEditedValueThatDoesNotParseAsMissing()
+	{
+		File.WriteAllText(prefs, "opt_volume\tfloat\t0,5\ncar_choice\tint\ttwo\nopt_music\tint\t3\n");
+		Host.LoadScene("_Setup");
+		Host.Frame();
+		Assert.Equal(1f, GameManager.opt_volume);
+		Assert.Equal(1, GameManager.car_choice);
+		Assert.Equal(3, GameManager.opt_music);
 	}
 
 	[Theory]

@@ -60,7 +60,7 @@ public static class Program
 				if (parts.Length > 1 && int.TryParse(parts[parts.Length - 1], out n))
 					rest = string.Join(" ", parts.Take(parts.Length - 1));
 				else n = 1;
-				GUI.QueueClick(rest, n);
+				GUI.QueueClick(rest.Replace("\\n", "\n"), n);
 				Host.Frame();
 				if (!GUI.ClickHit) Console.WriteLine("no GUI entry \"" + rest + "\" to click");
 				return true;
@@ -70,7 +70,12 @@ public static class Program
 				return true;
 			case "mouse":
 				GameObject go = GameObject.Find(words[1]);
-				if (go) go.SendMessage(words[2]); else Console.WriteLine("no object " + words[1]);
+				if (go) Host.QueueMouse(go, words[2]); else Console.WriteLine("no object " + words[1]);
+				Host.Frame();
+				return true;
+			case "screen":
+				Screen.width = int.Parse(words[1]);
+				Screen.height = int.Parse(words[2]);
 				Host.Frame();
 				return true;
 			case "load":

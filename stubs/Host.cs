@@ -20,6 +20,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Pending> invokes = new List<Pending>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly List<KeyValuePair<GameObject, string>> mouse = new List<KeyValuePair<GameObject, string>>();
 		static bool building;
 		internal static string pendingLevel;
 
@@ -37,7 +38,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects) Kill(go);
-			objects.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
+			objects.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); mouse.Clear();
 			Log.Clear(); Opened.Clear(); Errors.Clear(); Icons.Clear();
 			pendingLevel = null; building = false;
 			Time.frameCount = 0; Time.timeScale = 1;
@@ -57,6 +58,9 @@ namespace UnityEngine
 
 		public static void Hold(IEnumerable<string> keys) { Input.next = new HashSet<string>(keys); }
 		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
+
+		/// <summary>Has the next frame send a pointer message (OnMouseUp...) to the object, after Start and before Update, as the engine does.</summary>
+		public static void QueueMouse(GameObject go, string message) { mouse.Add(new KeyValuePair<GameObject, string>(go, message)); }
 
 		/// <summary>Marks an object and its children as a prefab: out of the scene, only copied by Instantiate.</summary>
 		public static void MakePrefab(GameObject go)
@@ -78,6 +82,8 @@ namespace UnityEngine
 				}
 			Pass("FixedUpdate");
 			Physics.Step();
+			foreach (KeyValuePair<GameObject, string> m in mouse.ToArray()) Send(m.Key, m.Value, null);
+			mouse.Clear();
 			Pass("Update");
 			RunCoroutines();
 			foreach (Pending p in invokes.ToArray())

@@ -98,10 +98,11 @@ public class MenuTests : Game
 	[Fact]
 	public void OptionsButtonFadesTheVersionOutOpensThePanelFromBlackAndSavesAndCloses()
 	{
-		Boot("_Title");
-		Frames(1);
+		Host.LoadScene("_Setup");
+		Host.Frame();
+		// The pointer's message comes in the title's first frame, after its behaviours start.
+		Assert.True(Program.Run("mouse options OnMouseUp"));
 		Assert.True(Drawn("v2.6"));
-		Host.Send(GameObject.Find("options"), "OnMouseUp", null);
 		bool hidden = false;
 		for (int n = 0; n < 100 && !GameManager.opt_gameoptions; n++)
 		{

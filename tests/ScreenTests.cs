@@ -108,7 +108,7 @@ public class ScreenTests : Game
 		Assert.NotNull(Entry("Welcome to the StuntMANIA!jnr instructions"));
 		Assert.NotNull(Entry("keyboard_controls"));
 		Click("Game Modes");
-		Click("Trick\nMaster");
+		Assert.True(Program.Run("click Trick\\nMaster") && GUI.ClickHit);
 		Frames(1);
 		Assert.NotNull(Entry("Trick Master"));
 		Click("Powerups");
@@ -132,9 +132,8 @@ public class ScreenTests : Game
 	[Fact]
 	public void InstructionsScaleOnASmallScreen()
 	{
-		Screen.width = 640;
-		Screen.height = 480;
 		Boot("instructions");
+		Program.Run("screen 640 480");
 		GUIEntry back = Entry("Back To Menu");
 		Assert.Equal(0.8f, back.scaleX, 3);
 		Assert.Equal(0.96f, back.scaleY, 3);

@@ -38,6 +38,20 @@ namespace UnityEngine
 			return copy;
 		}
 
+		/// <summary>Every live object of the scene of that type: GameObjects, or the components on them.</summary>
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> found = new List<Object>();
+			foreach (GameObject go in Host.Objects)
+				if (go.activeSelf)
+				{
+					if (type.IsInstanceOfType(go)) found.Add(go);
+					foreach (Component c in go.components)
+						if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
+				}
+			return found.ToArray();
+		}
+
 		/// <summary>Removed at the end of the frame.</summary>
 		public static void Destroy(Object obj)
 		{

@@ -22,6 +22,9 @@ public class DrivingTests : Game
 		Assert.True(GameManager.can_start);
 		Frames(50, "up");
 		Assert.True(car.transform.position.z > 1);
+		Application.LoadLevel("level");
+		Host.Frame();
+		Assert.False(GameManager.can_start);
 	}
 
 	[Fact]

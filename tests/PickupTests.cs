@@ -25,9 +25,21 @@ public class PickupTests : Game
 		Assert.Equal(new[] { 1, 1, 2 }, new[] { GameManager.bon100, GameManager.bon500, GameManager.bon5000 });
 		Assert.True(GameManager.nitroEnabled && GameManager.teleportEnabled && GameManager.mirrorEnabled && GameManager.superjumpEnabled && GameManager.gravityEnabled && GameManager.hardtoreach);
 		Assert.Equal(3, GameManager.teleports);
-		Assert.Equal(-3, GameManager.num_bonuses);
+		Assert.Equal(0, GameManager.num_bonuses);
 		Assert.Null(GameObject.Find("bonus_nitro"));
 		Assert.Null(GameObject.Find("hardarea"));
+	}
+
+	[Fact]
+	public void TheLevelStartAsksForEightyPercentOfTheScoredBonusesRoundedUp()
+	{
+		Level("bonus");
+		Assert.Equal(3, GameManager.num_bonuses);
+		Trigger("bonus_5000p");
+		Trigger("bonus_100p");
+		Trigger("bonus_nitro");
+		GameObject.Find("gameStatus").GetComponent<gameStatus>().Start();
+		Assert.Equal(4, GameManager.num_bonuses);
 	}
 
 	[Fact]

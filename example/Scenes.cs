@@ -137,7 +137,7 @@ public static class Scenes
 		Sound(sfx, "crowd", 4, true);
 		sfx.AddComponent<audio_sfx_checker>();
 		GameObject spinner = Obj("title_spinner");
-		Sound(spinner, null, 0, true);
+		Sound(spinner, null, 0, true).playOnAwake = true;
 		audioSpinnerSetup setup = spinner.AddComponent<audioSpinnerSetup>();
 		setup.spinner = new AudioClip("spinner", 2);
 		setup.silence = new AudioClip("silence", 2);
@@ -315,6 +315,7 @@ public static class Scenes
 		Box(go, 1.4f, 1.4f, 3);
 		CarTrike trike = go.AddComponent<CarTrike>();
 		CarParts(go.transform, trike);
+		trike.audio_engine.audio.playOnAwake = true;
 		Transform t = go.transform;
 		GameObject fl = WheelMount(t, "WheelFL", -0.7f, 1.1f), fr = WheelMount(t, "WheelFR", 0.7f, 1.1f), m = WheelMount(t, "WheelM", 0, -1.1f);
 		Tune(fl.AddComponent<WheelTrike>());

@@ -142,6 +142,8 @@ namespace UnityEngine
 					b.awoken = true;
 					Call(b, "Awake", null);
 				}
+			foreach (AudioSource a in go.components.OfType<AudioSource>())
+				if (a.playOnAwake && !a.woke) { a.woke = true; a.Play(); }
 		}
 
 		internal static GameObject Clone(GameObject src, Vector3 position, Quaternion rotation)

@@ -18,6 +18,9 @@ namespace UnityEngine
 		public float volume = 1;
 		public float pitch = 1;
 		public bool loop;
+		/// <summary>Plays once its object's Awake pass is done.</summary>
+		public bool playOnAwake;
+		internal bool woke;
 		bool playing;
 		float started;
 

@@ -59,6 +59,7 @@ public class MenuTests : Game
 		Assert.Equal(sfx, GameManager.instance.can_sfx());
 		Assert.Equal(sfx, GameObject.Find("title_sfx").audio.isPlaying);
 		Assert.Equal(sfx ? "spinner" : "silence", GameObject.Find("title_spinner").audio.clip.name);
+		Assert.True(GameObject.Find("title_spinner").audio.isPlaying);
 	}
 
 	[Fact]

@@ -324,10 +324,14 @@ public static class Scenes
 		Tune(middle);
 		middle.suspensionForce = 300;
 		middle.suspensionDamp = 20;
+		// The one rear wheel grips sideways as both front wheels together.
+		middle.sidewaysFriction = 8;
+		middle.sidewaysDamp = 2;
 		middle.driven = true;
-		Transform graphic = m.transform.Find("Graphic");
-		Emitter(Obj("CarPartiles_Wheels", Obj("Graphic", graphic).transform), false, 80, 0.5f);
-		graphic.gameObject.AddComponent<Wheel_Truck_Middle>().wheel_to_match = graphic;
+		// The twin graphic sits beside the Graphic it copies, under a holder at the wheel's origin.
+		GameObject twin = Obj("WheelM_twin", m.transform);
+		Emitter(Obj("CarPartiles_Wheels", Obj("Graphic", twin.transform).transform), false, 80, 0.5f);
+		twin.AddComponent<Wheel_Truck_Middle>().wheel_to_match = m.transform.Find("Graphic");
 		trike.wheelFL = fl.transform;
 		trike.wheelFR = fr.transform;
 		trike.wheelM = m.transform;

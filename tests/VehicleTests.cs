@@ -28,9 +28,20 @@ public class VehicleTests : Game
 		Assert.Equal("02", GameObject.Find("nextBubble").guiText.text);
 		GameManager.Wheelie++;
 		Frames(1);
-		Transform twin = trike.wheelM.Find("Graphic").Find("Graphic");
+		Transform twin = trike.wheelM.Find("WheelM_twin").Find("Graphic");
 		Assert.True(twin.Find("CarPartiles_Wheels").particleEmitter.emit);
-		Assert.Equal(trike.wheelM.Find("Graphic").localPosition.z + 0.05f, twin.localPosition.z, 3);
+		Assert.Equal(0.05f, Vector3.Distance(trike.wheelM.Find("Graphic").position, twin.position), 3);
+		Assert.True(trike.audio_engine.audio.isPlaying);
+	}
+
+	[Fact]
+	public void TheTrikeKeepsItsSpeedThroughTurns()
+	{
+		CarTrike trike = Trike();
+		Frames(100, "up");
+		Frames(50, "up", "left");
+		Frames(50, "up", "right");
+		Assert.True(trike.rigidbody.velocity.magnitude > 8);
 	}
 
 	[Fact]

@@ -165,9 +165,10 @@ public static class Scenes
 
 	static void Level(bool trike)
 	{
-		GameObject ground = Obj("Level", null, 0, -0.5f, 0);
+		// The ground reaches from z -200 to 600, past the last bubble.
+		GameObject ground = Obj("Level", null, 0, -0.5f, 200);
 		ground.layer = 16;
-		Box(ground, 400, 1, 400);
+		Box(ground, 400, 1, 800);
 		// A ramp of steps up to a platform 1.5 high, off to the side of the pickup line.
 		for (int i = 0; i < 10; i++)
 		{
@@ -421,7 +422,7 @@ public static class Scenes
 			Picture(Obj(b, top.transform), b);
 	}
 
-	/// <summary>Pickups along the z axis ahead of the start, then the bubbles "1", "3", "2" and the rest.</summary>
+	/// <summary>Pickups along the z axis ahead of the start, then the bubbles "1", "3", "2" and the rest up to z 478.</summary>
 	static void Pickups()
 	{
 		string[] names = { "bonus_100p", "bonus_500p", "bonus_5000p", "bonus_nitro", "bonus_teleport", "bonus_mirror", "bonus_jump", "bonus_gravity", "Lant", "hardarea" };
@@ -430,7 +431,8 @@ public static class Scenes
 		int[] order = { 1, 3, 2 };
 		for (int n = 1; n <= 21; n++)
 		{
-			float z = n <= 3 ? 78 + Array.IndexOf(order, n) * 15 : 130 + n * 6;
+			// 20 apart: farther than the car goes in the 0.5 s name debounce at its top speed (22 ahead, 35 in reverse).
+			float z = 78 + (n <= 3 ? Array.IndexOf(order, n) : n - 1) * 20;
 			GameObject bubble = Obj(n.ToString(), null, 0, 0.8f, z);
 			Sphere(Obj("sphere_bubble", bubble.transform), 0.4f, true);
 		}

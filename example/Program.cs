@@ -118,9 +118,22 @@ public static class Program
 			for (Transform p = go.transform.parent; p != null; p = p.parent) key = p.gameObject.name + "/" + key;
 			bool on = go.active;
 			if (go.guiText) state[key + " text"] = on && go.guiText.enabled ? "\"" + go.guiText.text + "\"" : "hidden";
-			if (go.guiTexture) state[key + " picture"] = on && go.guiTexture.enabled ? (go.guiTexture.texture ? go.guiTexture.texture.name : "shown") : "hidden";
-			if (go.renderer && !(go.renderer is TrailRenderer)) state[key + " renderer"] = on && go.renderer.enabled ? "shown" : "hidden";
-			if (go.audio) state[key + " sound"] = go.audio.isPlaying ? "playing " + go.audio.clip.name : "stopped";
+			if (go.guiTexture)
+			{
+				state[key + " picture"] = on && go.guiTexture.enabled ? (go.guiTexture.texture ? go.guiTexture.texture.name : "shown") : "hidden";
+				state[key + " place"] = "x " + Two(go.transform.position.x) + " alpha " + Two(go.guiTexture.color.a);
+			}
+			if (go.renderer && !(go.renderer is TrailRenderer))
+			{
+				state[key + " renderer"] = on && go.renderer.enabled ? "shown" : "hidden";
+				state[key + " alpha"] = Two(go.renderer.material.color.a);
+			}
+			if (go.audio)
+			{
+				state[key + " sound"] = go.audio.isPlaying ? "playing " + go.audio.clip.name : "stopped";
+				state[key + " volume"] = Two(go.audio.volume);
+			}
+			if (go.particleEmitter && go.particleEmitter.oneShot) state[key + " burst"] = go.particleEmitter.particleCount + " particles";
 		}
 		state["listener volume"] = AudioListener.volume.ToString(CultureInfo.InvariantCulture);
 		foreach (KeyValuePair<string, string> kv in state)
@@ -128,6 +141,7 @@ public static class Program
 			string old;
 			if (!shown.TryGetValue(kv.Key, out old) || old != kv.Value) Console.WriteLine(kv.Key + ": " + kv.Value);
 		}
+		foreach (string key in shown.Keys.Where(k => k.EndsWith(" burst") && !state.ContainsKey(k))) Console.WriteLine(key + ": gone");
 		shown = state;
 		for (; opened < Host.Opened.Count; opened++) Console.WriteLine("open url " + Host.Opened[opened]);
 		for (; logs < Host.Log.Count; logs++) Console.WriteLine("log " + Host.Log[logs]);
@@ -135,7 +149,9 @@ public static class Program
 		Console.WriteLine(Status());
 	}
 
-	/// <summary>The car's position, speed and ground state, the camera's position, and the score counters.</summary>
+	static string Two(float v) { return v.ToString("0.00", CultureInfo.InvariantCulture); }
+
+	/// <summary>The car's position, speed and ground state, the camera's position, field of view and blur, the props, and the score counters.</summary>
 	public static string Status()
 	{
 		string s = "t=" + Time.time.ToString("0.00", CultureInfo.InvariantCulture);
@@ -147,7 +163,12 @@ public static class Program
 				+ (ground ? " on ground" : " in air") + " speedo " + ((int)GameManager.speedoRPM);
 		}
 		GameObject cam = GameObject.Find("camera_Main");
-		if (cam) s += " camera " + cam.transform.position;
+		if (cam) s += " camera " + cam.transform.position + " fov " + cam.camera.fieldOfView.ToString("0.0", CultureInfo.InvariantCulture) + " blur " + Two(cam.GetComponent<MotionBlur>().blurAmount);
+		GameObject zorg = GameObject.Find("Zorg"), pinball = GameObject.Find("Pinball"), key = GameObject.Find("key"), spinner = GameObject.Find("bonus_spinner");
+		if (zorg) s += " zorg y " + Two(zorg.transform.position.y) + (WheelZorg.wheeloff ? " wheeloff" : " wheels down");
+		if (pinball) s += " pinball " + pinball.transform.position;
+		if (key) s += " key " + key.transform.eulerAngles;
+		if (spinner) s += " spinner " + spinner.transform.eulerAngles;
 		return s + " | rot " + GameManager.rotScore + " bon " + GameManager.bonScore + " bubble " + GameManager.bubbleScore
 			+ " hang " + GameManager.hangTime + "/" + GameManager.hangTimeA + "/" + GameManager.hangTimeI + " spin " + GameManager.superSpin
 			+ " wheelie " + GameManager.Wheelie + " speedScore " + GameManager.speedScore;

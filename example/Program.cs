@@ -154,7 +154,7 @@ public static class Program
 	/// <summary>The car's position, speed and ground state, the camera's position, field of view and blur, the props, and the score counters.</summary>
 	public static string Status()
 	{
-		string s = "t=" + Time.time.ToString("0.00", CultureInfo.InvariantCulture);
+		string s = "t=" + Two(Time.time);
 		GameObject car = GameObject.Find("Car") ?? GameObject.Find("Trike");
 		if (car)
 		{

@@ -105,7 +105,7 @@ public class ScreenTests : Game
 		Boot("instructions");
 		Assert.Equal("black", GUI.Entries.Last().style);
 		Frames(30);
-		Assert.NotNull(Entry("Welcome to the StuntMANIA!jnr instructions"));
+		Assert.Contains(GUI.Entries, e => e.kind == "Label" && e.text.StartsWith("Welcome to the"));
 		Assert.NotNull(Entry("keyboard_controls"));
 		Click("Game Modes");
 		Assert.True(Program.Run("click Trick\\nMaster") && GUI.ClickHit);

@@ -65,26 +65,41 @@ public static class Program
 				if (!GUI.ClickHit) Console.WriteLine("no GUI entry \"" + rest + "\" to click");
 				return true;
 			case "slide":
-				GUI.QueueSlide(int.Parse(words[1]), float.Parse(words[2], CultureInfo.InvariantCulture));
+				int entry; float value;
+				if (words.Length < 3 || !int.TryParse(words[1], out entry) || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+					return Wrong("slide takes a slider number and a value: slide N VALUE");
+				GUI.QueueSlide(entry, value);
 				Host.Frame();
 				return true;
 			case "mouse":
+				if (words.Length < 3) return Wrong("mouse takes an object and a message: mouse OBJECT MESSAGE");
 				GameObject go = GameObject.Find(words[1]);
 				if (go) Host.QueueMouse(go, words[2]); else Console.WriteLine("no object " + words[1]);
 				Host.Frame();
 				return true;
 			case "screen":
-				Screen.width = int.Parse(words[1]);
-				Screen.height = int.Parse(words[2]);
+				int width, height;
+				if (words.Length < 3 || !int.TryParse(words[1], out width) || !int.TryParse(words[2], out height))
+					return Wrong("screen takes a width and a height: screen W H");
+				Screen.width = width;
+				Screen.height = height;
 				Host.Frame();
 				return true;
 			case "load":
+				if (!Scenes.Names.Contains(rest.ToLowerInvariant())) return Wrong("no scene named \"" + rest + "\"; the scenes are " + string.Join(", ", Scenes.Names));
 				Application.LoadLevel(rest);
 				Host.Frame();
 				return true;
 		}
 		Console.WriteLine("unknown command: " + line);
 		return false;
+	}
+
+	/// <summary>Says what is wrong with a command that runs no frame.</summary>
+	static bool Wrong(string what)
+	{
+		Console.WriteLine(what);
+		return true;
 	}
 
 	/// <summary>Holds the keys and buttons; the arrow keys also set the Vertical and Horizontal axes.</summary>

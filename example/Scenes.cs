@@ -6,6 +6,9 @@ using UnityEngine;
 
 public static class Scenes
 {
+	/// <summary>The scenes Build knows, as the build settings would list them.</summary>
+	public static readonly string[] Names = { "intro", "_setup", "_title", "instructions", "demo", "highscores", "level", "level-trike" };
+
 	/// <summary>Builds the named scene (any case); Host.Builder points here.</summary>
 	public static void Build(string name)
 	{

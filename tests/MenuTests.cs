@@ -97,6 +97,21 @@ public class MenuTests : Game
 	}
 
 	[Fact]
+	public void AMistypedCommandRunsNoFrameAndKeepsTheSceneInPlay()
+	{
+		Host.LoadScene("_Setup");
+		Host.Frame();
+		int frame = Time.frameCount;
+		foreach (string line in new[] { "screen abc", "screen 640", "slide 1", "slide 1 abc", "mouse options", "load nosuch", "load" })
+			Assert.True(Program.Run(line));
+		Assert.Equal(frame, Time.frameCount);
+		Assert.Equal(1024, Screen.width);
+		Program.Run("1");
+		Assert.Equal("_Title", Application.loadedLevelName);
+		Assert.True(GameObject.Find("options"));
+	}
+
+	[Fact]
 	public void OptionsButtonFadesTheVersionOutOpensThePanelFromBlackAndSavesAndCloses()
 	{
 		Host.LoadScene("_Setup");

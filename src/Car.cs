@@ -302,55 +302,55 @@ public class Car : MonoBehaviour
 						case 2:
 							transform.root.position = new Vector3(37.47677f,13.43068f,11.34951f);
 							rootRotation = transform.root.rotation;
-							rootRotation.y = 261.0852f;
+							rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 261.0852f, rootRotation.eulerAngles.z);
 							transform.root.rotation = rootRotation;
 							break;
 						case 3:
 							transform.root.position = new Vector3(0.9911242f * -1,13.64527f,28.97608f * -1);
 							rootRotation = transform.root.rotation;
-							rootRotation.y = 45.42066f;
+							rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 45.42066f, rootRotation.eulerAngles.z);
 							transform.root.rotation = rootRotation;
 							break;
 						case 4:
 							transform.root.position = new Vector3(7.778069f,8.30661f,32.73332f);
 							rootRotation = transform.root.rotation;
-							rootRotation.y = 185.6572f;
+							rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 185.6572f, rootRotation.eulerAngles.z);
 							transform.root.rotation = rootRotation;
 							break;
 						case 5:
 							transform.root.position = new Vector3(2.88f * -1,61,1.564f * -1);
 							rootRotation = transform.root.rotation;
-							rootRotation.y = 261.0852f;
+							rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 261.0852f, rootRotation.eulerAngles.z);
 							transform.root.rotation = rootRotation;
 							break;
 						case 6:
 							transform.root.position = new Vector3(53.171f * -1,96.474f,23.525f);
 							rootRotation = transform.root.rotation;
-							rootRotation.y = 45.42066f;
+							rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 45.42066f, rootRotation.eulerAngles.z);
 							transform.root.rotation = rootRotation;
 							break;
 						case 7:
 							transform.root.position = new Vector3(-51,86.152f,6.7f);
 							rootRotation = transform.root.rotation;
-							rootRotation.y = 106f;
+							rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 106f, rootRotation.eulerAngles.z);
 							transform.root.rotation = rootRotation;
 							break;
 						case 8:
 							transform.root.position = new Vector3(218.228f * -1,25.18f * -1,165.91f * -1);
 							rootRotation = transform.root.rotation;
-							rootRotation.y = 0;
+							rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 0, rootRotation.eulerAngles.z);
 							transform.root.rotation = rootRotation;
 							break;
 						case 9:
 							transform.root.position = new Vector3(33.79f * -1,12.48f,100.9f);
 							rootRotation = transform.root.rotation;
-							rootRotation.y = 88;
+							rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 88, rootRotation.eulerAngles.z);
 							transform.root.rotation = rootRotation;
 							break;
 						case 10:
 							transform.root.position = new Vector3(6.14f * -1,71.95f,7.344f * -1);
 							rootRotation = transform.root.rotation;
-							rootRotation.y = 76;
+							rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 76, rootRotation.eulerAngles.z);
 							transform.root.rotation = rootRotation;
 							break;
 					}

@@ -385,8 +385,7 @@ public IEnumerator keyboard_checker()
                 {
                     transform.root.position = new Vector3(37.47677f, 13.43068f, 11.34951f);
                     Quaternion rootRotation = transform.root.rotation;
-                    // This writes the y part of the quaternion, not an angle in degrees.
-                    rootRotation.y = 261.0852f;
+                    rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 261.0852f, rootRotation.eulerAngles.z);
                     transform.root.rotation = rootRotation;
                 }
 
@@ -394,7 +393,7 @@ public IEnumerator keyboard_checker()
                 {
                     transform.root.position = new Vector3(0.9911242f * -1, 13.64527f, 28.97608f * -1);
                     Quaternion rootRotation = transform.root.rotation;
-                    rootRotation.y = 45.42066f;
+                    rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 45.42066f, rootRotation.eulerAngles.z);
                     transform.root.rotation = rootRotation;
                 }
 
@@ -402,7 +401,7 @@ public IEnumerator keyboard_checker()
                 {
                     transform.root.position = new Vector3(7.778069f, 8.30661f, 32.73332f);
                     Quaternion rootRotation = transform.root.rotation;
-                    rootRotation.y = 185.6572f;
+                    rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 185.6572f, rootRotation.eulerAngles.z);
                     transform.root.rotation = rootRotation;
                 }
 
@@ -410,7 +409,7 @@ public IEnumerator keyboard_checker()
                 {
                     transform.root.position = new Vector3(2.88f * -1, 61, 1.564f * -1);
                     Quaternion rootRotation = transform.root.rotation;
-                    rootRotation.y = 261.0852f;
+                    rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 261.0852f, rootRotation.eulerAngles.z);
                     transform.root.rotation = rootRotation;
                 }
 
@@ -418,7 +417,7 @@ public IEnumerator keyboard_checker()
                 {
                     transform.root.position = new Vector3(53.171f * -1, 96.474f, 23.525f);
                     Quaternion rootRotation = transform.root.rotation;
-                    rootRotation.y = 45.42066f;
+                    rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 45.42066f, rootRotation.eulerAngles.z);
                     transform.root.rotation = rootRotation;
                 }
 
@@ -426,7 +425,7 @@ public IEnumerator keyboard_checker()
                 {
                     transform.root.position = new Vector3(51 * -1, 86.152f, 6.7f);
                     Quaternion rootRotation = transform.root.rotation;
-                    rootRotation.y = 106f;
+                    rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 106f, rootRotation.eulerAngles.z);
                     transform.root.rotation = rootRotation;
                 }
 
@@ -434,7 +433,7 @@ public IEnumerator keyboard_checker()
                 {
                     transform.root.position = new Vector3(218.228f * -1, 25.18f * -1, 165.91f * -1);
                     Quaternion rootRotation = transform.root.rotation;
-                    rootRotation.y = 0;
+                    rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 0, rootRotation.eulerAngles.z);
                     transform.root.rotation = rootRotation;
                 }
 
@@ -442,7 +441,7 @@ public IEnumerator keyboard_checker()
                 {
                     transform.root.position = new Vector3(33.79f * -1, 12.48f, 100.9f);
                     Quaternion rootRotation = transform.root.rotation;
-                    rootRotation.y = 88f;
+                    rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 88f, rootRotation.eulerAngles.z);
                     transform.root.rotation = rootRotation;
                 }
 
@@ -450,7 +449,7 @@ public IEnumerator keyboard_checker()
                 {
                     transform.root.position = new Vector3(6.14f * -1, 71.95f, 7.344f * -1);
                     Quaternion rootRotation = transform.root.rotation;
-                    rootRotation.y = 76f;
+                    rootRotation = Quaternion.Euler(rootRotation.eulerAngles.x, 76f, rootRotation.eulerAngles.z);
                     transform.root.rotation = rootRotation;
                 }
 

@@ -135,6 +135,10 @@ public class DrivingTests : Game
 		Assert.True((GameObject.Find("camera_Main").transform.position - (spot + new Vector3(0, 1.4f, -3.5f))).magnitude < 0.5f);
 		Assert.False(GameManager.teleporting || GameManager.teleportingCam);
 		Assert.Contains(Host.Objects, o => o.name == "teleport_particles(Clone)");
+		GameManager.env_choice = 2;
+		Frames(1, "teleport");
+		Frames(1);
+		Assert.Equal(261.0852f, car.transform.eulerAngles.y, 1);
 	}
 
 	[Fact]

@@ -32,6 +32,12 @@ public class VehicleTests : Game
 		Assert.True(twin.Find("CarPartiles_Wheels").particleEmitter.emit);
 		Assert.Equal(0.05f, Vector3.Distance(trike.wheelM.Find("Graphic").position, twin.position), 3);
 		Assert.True(trike.audio_engine.audio.isPlaying);
+		GameManager.env_choice = 3;
+		GameManager.teleportEnabled = true;
+		GameManager.teleports = 1;
+		Frames(1, "teleport");
+		Frames(1);
+		Assert.Equal(45.42066f, trike.transform.eulerAngles.y, 1);
 	}
 
 	[Fact]

@@ -1050,10 +1050,11 @@ public IEnumerator OnTriggerEnter(Collider collision)
                 else
                 {
                     count_1to41++;
-                    nextBubble.text = count_1to41.ToString().PadLeft(2, '0');
-                    // Find throws once the last bubble is taken and no object with the next number
-                    // exists.
-                    arrowTarget = GameObject.Find(count_1to41.ToString()).transform;
+                    // Bubbles are found by the names "1" through "21". Once the count passes 21
+                    // there is no target, and the label shows "--".
+                    nextBubble.text = count_1to41 < 22 ? count_1to41.ToString().PadLeft(2, '0') : "--";
+                    if (count_1to41 < 22)
+                        arrowTarget = GameObject.Find(count_1to41.ToString()).transform;
 
                     Instantiate(teleport_particle, collision.collider.transform.position, transform.rotation);
                     Destroy(collision.collider.transform.root.gameObject);

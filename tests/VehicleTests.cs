@@ -32,6 +32,13 @@ public class VehicleTests : Game
 		Assert.True(twin.Find("CarPartiles_Wheels").particleEmitter.emit);
 		Assert.Equal(0.05f, Vector3.Distance(trike.wheelM.Find("Graphic").position, twin.position), 3);
 		Assert.True(trike.audio_engine.audio.isPlaying);
+		for (int n = 2; n <= 21; n++)
+		{
+			Frames(30);
+			Host.Send(trike.gameObject, "OnTriggerEnter", GameObject.Find(n.ToString()).transform.Find("sphere_bubble").collider);
+		}
+		Assert.Equal(2100, GameManager.bubbleScore);
+		Assert.Equal("--", GameObject.Find("nextBubble").guiText.text);
 		GameManager.env_choice = 3;
 		GameManager.teleportEnabled = true;
 		GameManager.teleports = 1;

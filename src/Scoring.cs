@@ -140,7 +140,9 @@ public class Scoring : MonoBehaviour {
 					gui_speedo.text = ((int)GameManager.speedoRPM).ToString().PadLeft(3, "0"[0]);
 					gui_speedscore.text = GameManager.speedScore.ToString().PadLeft(6, "0"[0]);
 				}
-				yield return new WaitForSeconds (1);
+				// A press of F ends the one-second wait early, so the toggle above sees it.
+				float refresh = Time.time + 1;
+				do yield return 0; while (Time.time < refresh && !Input.GetKeyDown("f"));
 			} else {
 				yield return 0;	
 			}

@@ -96,8 +96,7 @@ public class HudTests : Game
 	{
 		Level();
 		Assert.True(GameObject.Find("fps_meter").guiText.enabled);
-		GameManager.pausing = true;
-		Frames(60);
+		Frames(7);
 		Frames(1, "f");
 		Assert.False(GameObject.Find("fps_meter").guiText.enabled || GameObject.Find("gui_fps").guiTexture.enabled);
 		Restart();

@@ -194,7 +194,7 @@ public class SmoothFollow : MonoBehaviour {
 		}
 		
 		// lock rotation dampening on the insides of turns for drift purposes
-		if(cam == 1 && GameManager.opt_camerarotdampening) rotationDamping = Mathf.Lerp(rotationDamping,Mathf.Abs(rigidbody.angularVelocity.magnitude),Time.deltaTime * 1);
+		if(cam == 1 && GameManager.opt_camerarotdampening) rotationDamping = Mathf.Lerp(rotationDamping,Mathf.Abs(target.rigidbody.angularVelocity.magnitude),Time.deltaTime * 1);
 		
 		//lerp between cameras
 		if(cam == 1){

@@ -26,6 +26,9 @@ public class HudTests : Game
 		Frames(1, "2");
 		Frames(1);
 		Assert.Equal(0.5f, Cam.GetComponent<SphereCollider>().radius);
+		Frames(1, "1");
+		Frames(250, "up", "right");
+		Assert.True(Cam.GetComponent<SmoothFollow>().rotationDamping > 0.5f);
 	}
 
 	[Fact]

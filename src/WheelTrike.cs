@@ -3,8 +3,8 @@ using System.Collections;
 using Boo.Lang;
 
 /// <summary>
-/// Trike raycast wheel run from Update but stepped by Time.fixedDeltaTime. Undriven wheels take
-/// their spin speed from the ground.
+/// Trike raycast wheel run from FixedUpdate and stepped by Time.fixedDeltaTime. Undriven wheels
+/// take their spin speed from the ground.
 /// </summary>
 [System.Serializable]
 public class WheelTrike : MonoBehaviour {
@@ -58,8 +58,8 @@ public class WheelTrike : MonoBehaviour {
 	int oldWheelie = 0;
 	
 	
-	// Update is called once per frame
-	public void Update () {
+	// FixedUpdate is called once per physics step
+	public void FixedUpdate () {
 	
 		if(!GameManager.pausing && GameManager.can_start){
 			
@@ -178,7 +178,7 @@ public class WheelTrike : MonoBehaviour {
 	
 	// Use this for initialization
 	public void Main () {
-		// Must run before Update, which uses parent, graphic and wheelCircumference.
+		// Must run before FixedUpdate, which uses parent, graphic and wheelCircumference.
 		parent = transform.root.rigidbody;
 		graphic = transform.FindChild("Graphic");
 		wheelCircumference = wheelRadius * Mathf.PI * 2;

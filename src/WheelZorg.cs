@@ -41,7 +41,7 @@ public class WheelZorg : MonoBehaviour {
 	public bool brake = false;
 	public bool skidbrake = false;
 	public static bool wheeloff = false;
-	public void Update () {
+	public void FixedUpdate () {
 		if (GameManager.pausing == false && GameManager.can_start == true) {
 		Vector3 downDir = transform.TransformDirection(Vector3.down);
 		// The ray reaches suspensionRange + wheelRadius, and hits on the car's own hierarchy are
@@ -125,7 +125,7 @@ public class WheelZorg : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Update relies on parent, graphic and wheelCircumference set here.
+	/// FixedUpdate relies on parent, graphic and wheelCircumference set here.
 	/// </summary>
 	public void Main () {
 		parent = transform.root.rigidbody;

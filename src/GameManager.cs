@@ -378,7 +378,7 @@ public class GameManager : MonoBehaviour
 							case 4: GUILayout.Label("Locked Behind Car", "labelC"); break;
 							// Any saved value outside 1..4 is reset to 1 the first time the panel
 							// is drawn.
-							default: GUILayout.Label("Locked Behind Car", "labelC"); opt_def_camera = 1;break;
+							default: GUILayout.Label("Normal Dynamic", "labelC"); opt_def_camera = 1;break;
 						}
 						if(GUILayout.Button(" ", "Right_Arrow", GUILayout.Width(12), GUILayout.Height(20)))
 						{

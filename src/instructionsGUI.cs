@@ -38,6 +38,8 @@ public class instructionsGUI : MonoBehaviour
     /// the first frames are covered before the fade-in coroutine begins lowering it.
     /// </summary>
     private float fader = 1.0f;
+    // Set by the first fade-out, so a second Back To Menu press does not restart it.
+    private bool fadingOut = false;
     private Vector2 scrollPosition = Vector2.zero;
     private int scrollHeight = Screen.height;
     private string txtOverview = string.Empty;
@@ -97,8 +99,9 @@ public class instructionsGUI : MonoBehaviour
                 yield return null;
             }
         }
-        else if (dir == "OUT")
+        else if (dir == "OUT" && !fadingOut)
         {
+            fadingOut = true;
             // Forced to 0 first so the fade-out always starts from a clear screen, whatever value
             // is left over.
             fader = 0.0f;

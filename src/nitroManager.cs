@@ -49,9 +49,9 @@ public class nitroManager : MonoBehaviour
 			}
 			GameManager.nitro = 1.0f;
 		}
-		// Truncates the gauge value, so the nitro array needs at least 51 textures to cover 0
-		// through 50.
-		int index = checked((int)GameManager.nitroTime);
+		// Truncates the gauge value, kept in 0..50, so the nitro array needs at least 51
+		// textures to cover 0 through 50.
+		int index = checked((int)Mathf.Clamp(GameManager.nitroTime, 0, 50));
 		GUITexture gauge = transform.guiTexture;
 		Texture2D[] textures = nitro;
 		gauge.texture = textures[RuntimeServices.NormalizeArrayIndex(textures, index)];

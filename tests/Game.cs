@@ -56,6 +56,9 @@ public abstract class Game : IDisposable
 
 	protected static bool Drawn(string text) { return GUI.Entries.Any(e => e.text == text); }
 
+	/// <summary>The trigger of the level's bubble with that number.</summary>
+	protected static Collider Bubble(string n) { return GameObject.Find(n).transform.Find("sphere_bubble").collider; }
+
 	/// <summary>_Setup (GameManager), then the named scene, its behaviours started.</summary>
 	protected static void Boot(string scene)
 	{

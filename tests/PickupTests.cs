@@ -14,8 +14,6 @@ public class PickupTests : Game
 
 	static void Touch(Car car, Collider c) { Host.Send(car.gameObject, "OnTriggerEnter", c); }
 
-	static Collider Bubble(string n) { return GameObject.Find(n).transform.Find("sphere_bubble").collider; }
-
 	[Fact]
 	public void DrivingThroughThePickupsScoresThemGrantsThePowerUpsAndRemovesThem()
 	{

@@ -23,7 +23,7 @@ public class VehicleTests : Game
 		Frames(1);
 		Assert.InRange(trike.rigidbody.velocity.y, 7, 8.5f);
 		Frames(150);
-		Host.Send(trike.gameObject, "OnTriggerEnter", GameObject.Find("1").transform.Find("sphere_bubble").collider);
+		Host.Send(trike.gameObject, "OnTriggerEnter", Bubble("1"));
 		Assert.Equal(100, GameManager.bubbleScore);
 		Assert.Equal("02", GameObject.Find("nextBubble").guiText.text);
 		GameManager.Wheelie++;
@@ -35,7 +35,7 @@ public class VehicleTests : Game
 		for (int n = 2; n <= 21; n++)
 		{
 			Frames(30);
-			Host.Send(trike.gameObject, "OnTriggerEnter", GameObject.Find(n.ToString()).transform.Find("sphere_bubble").collider);
+			Host.Send(trike.gameObject, "OnTriggerEnter", Bubble(n.ToString()));
 		}
 		Assert.Equal(2100, GameManager.bubbleScore);
 		Assert.Equal("--", GameObject.Find("nextBubble").guiText.text);
